@@ -32,10 +32,6 @@ namespace  TORROZO.SharedMemory
         public readonly int Address;            
         public readonly int Length;              
 
-        private int value;
-        private int v;
-        private MemberTypes BYTE;
-
         public SharedmemoryAddressInfo(int Address, MemberTypes Membertype = MemberTypes.BIT, int Length = 1)
         {
             this.Address = Address;
@@ -43,11 +39,8 @@ namespace  TORROZO.SharedMemory
             this.Length = Length;
         }
 
-        public SharedmemoryAddressInfo(int value, int v, MemberTypes BYTE)
+        public SharedmemoryAddressInfo(int value, int v, MemberTypes BYTE) : this(value, BYTE, v)
         {
-            this.value = value;
-            this.v = v;
-            this.BYTE = BYTE;
         }
 
         public override string ToString()
