@@ -75,7 +75,7 @@ namespace TORROZO.SharedMemory.Tests
         [InlineData(MemberTypes.CHAR, 8, "AB", "AB")]
         public void Set_Value_and_Get_Value_round_trip_every_member_type(MemberTypes type, int length, object written, object expected)
         {
-            SharedMemory memory = Open("TEST_VALUE_" + type + written.ToString().Length);
+            SharedMemory memory = Open("TEST_VALUE_" + type + "_" + written);
             SharedmemoryAddressInfo info = new SharedmemoryAddressInfo(3, type, length);
             object value;
 
