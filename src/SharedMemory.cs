@@ -62,6 +62,7 @@ namespace  TORROZO.SharedMemory
         {
             Hierarchy _Hierarchy = (log4net.Repository.Hierarchy.Hierarchy)LogManager.GetRepository();
             _Hierarchy.Configured = true;
+            if (((Logger)_Hierarchy.GetLogger("SharedMemory_Exception")).GetAppender("SharedMemory_ExceptionRollingFile") != null) return;
 
             RollingFileAppender _pAppender = new RollingFileAppender();
 
@@ -171,18 +172,23 @@ namespace  TORROZO.SharedMemory
         /// </summary>
         public void Close()
         {
-            Set_File_from_Shared_memory_values();
-
-            if (_file != null)
+            try
             {
-                _file.Dispose();
-                _file = null;
+                if (_accessor != null) Set_File_from_Shared_memory_values();
             }
-
-            if (_accessor != null)
+            finally
             {
-                _accessor.Dispose();
-                _accessor = null;
+                if (_file != null)
+                {
+                    _file.Dispose();
+                    _file = null;
+                }
+
+                if (_accessor != null)
+                {
+                    _accessor.Dispose();
+                    _accessor = null;
+                }
             }
         } 
 

@@ -41,7 +41,9 @@ namespace TORROZO.SharedMemory.Tests
             Assert.True(memory.Set_Value(new SharedmemoryAddressInfo(4, MemberTypes.INT), 7));
             memory.Close();
 
-            Assert.False(new SharedMemory("TEST_OPEN_ZERO", 0).Open());
+            SharedMemory zero = new SharedMemory("TEST_OPEN_ZERO", 0, true);
+            Assert.False(zero.Open());
+            zero.Close();
         }
 
         [Fact]
@@ -145,6 +147,7 @@ namespace TORROZO.SharedMemory.Tests
             Assert.Equal(new[] { "0=0", "1=0", "2=0", "3=0" }, File.ReadAllLines(ini));
 
             memory.Set_Byte(new SharedmemoryAddressInfo(1), 42);
+            memory.Close();
             memory.Close();
             Assert.Equal(new[] { "0=0", "1=42", "2=0", "3=0" }, File.ReadAllLines(ini));
 
