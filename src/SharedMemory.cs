@@ -39,7 +39,7 @@ namespace  TORROZO.SharedMemory
             this.Length = Length;
         }
 
-        public SharedmemoryAddressInfo(int value, int v, MemberTypes BYTE) : this(value, BYTE, v)
+        public SharedmemoryAddressInfo(int Address, int Length, MemberTypes Membertype) : this(Address, Membertype, Length)
         {
         }
 
