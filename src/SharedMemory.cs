@@ -80,8 +80,7 @@ namespace  TORROZO.SharedMemory
             _pAppender.Encoding = Encoding.UTF8;
             _pAppender.PreserveLogFileNameExtension = true;
 
-            PatternLayout _PatternLayout = new PatternLayout();
-            _PatternLayout = new PatternLayout(@"%d{yyyy/MM/dd HH:mm:ss.fff} %l %m%n");
+            PatternLayout _PatternLayout = new PatternLayout(@"%d{yyyy/MM/dd HH:mm:ss.fff} %l %m%n");
             _PatternLayout.ActivateOptions();
 
             _pAppender.Layout = _PatternLayout;
@@ -381,7 +380,7 @@ namespace  TORROZO.SharedMemory
         {
             try
             {
-                return Getbitfrombyte(_accessor.ReadByte(info.Address)); ;
+                return Getbitfrombyte(_accessor.ReadByte(info.Address));
             }
             #region Exception handler
             catch (Exception e)
@@ -622,7 +621,6 @@ namespace  TORROZO.SharedMemory
             #region Exception handler
             catch (Exception e)
             {
-                value = null;
                 ExceptionLog.Debug(e.Message);
                 Console.WriteLine(e.Message);
 
